@@ -1,0 +1,6 @@
+public enum ControllableFruit
+{
+    Pineapple,
+    Pear,
+    Banana
+}
