@@ -98,9 +98,8 @@ public class MeshDeformer : MonoBehaviour
             {
                 float dropOff = 1f + Mathf.Pow(pointVector.sqrMagnitude,
                     PointForceDropOffExponent);
-                Vector3 effectDir = dir;
                 float power = (force / dropOff) * Time.deltaTime;
-                VertexVelocities[i] += effectDir * power;
+                VertexVelocities[i] += dir * power;
             }
         }
     }
@@ -114,7 +113,7 @@ public class MeshDeformer : MonoBehaviour
         {
             // The point is moved ForceOffset against the normal and made local to match vertex
             // positions.
-            Vector3 point = transform.InverseTransformPoint(contactPoint.point + -contactPoint.normal * ForceOffset);
+            Vector3 point = transform.InverseTransformPoint(contactPoint.point - contactPoint.normal * ForceOffset);
             Vector3 dir = transform.InverseTransformDirection(contactPoint.normal);
 
             // Impulses of 0.5 or less leave the mesh undented.
