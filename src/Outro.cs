@@ -42,11 +42,9 @@ public class Outro : MonoBehaviour
         }
 
         // Every player controller is deactivated.
-        var controller = FindObjectsOfType<PlayerController>();
-
-        foreach(var p in controller)
+        foreach(var controller in FindObjectsOfType<PlayerController>())
         {
-            p.gameObject.SetActive(false);
+            controller.gameObject.SetActive(false);
         }
     }
 
